@@ -9,7 +9,7 @@ public class AdsChanger : MonoBehaviour
     public RawImage adTexture;
     public Text adText;
     bool ch;
-    AdsModel downloadedAds;
+    AdsModel downloadedAds = new AdsModel();
 
     string marketUrl = "market://details?id=";
     string packageName = "com.belmeto.coloring.voxels";

@@ -52,6 +52,6 @@ public class MonoSingleton<T> : MonoBehaviour where T: MonoBehaviour
 
     public bool IsLive()
     {
-        return s_IsDestroyed;
+        return !s_IsDestroyed;
     }
 }
