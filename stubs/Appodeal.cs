@@ -18,6 +18,8 @@ namespace AppodealAds.Unity.Api
 
         static int loaded;
 
+        static bool Loaded(int adType) => (loaded & adType) == adType;
+
         public static void initialize(string appKey, int adTypes, bool consent)
         {
             loaded |= adTypes;
@@ -26,14 +28,14 @@ namespace AppodealAds.Unity.Api
 
         public static bool isLoaded(int adType)
         {
-            bool isLoaded = (loaded & adType) == adType;
+            bool isLoaded = Loaded(adType);
             Debug.Log($"Appodeal.isLoaded({(AdType)adType}): {isLoaded}");
             return isLoaded;
         }
 
         public static bool show(int adType)
         {
-            bool shown = (loaded & adType) == adType;
+            bool shown = Loaded(adType);
             Debug.Log($"Appodeal.show({(AdType)adType}): {(shown ? "shown" : "not loaded")}");
             return shown;
         }
