@@ -7,7 +7,6 @@ public class CheckAdsPanel : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        var rectTransform = GetComponent<RectTransform>();
         if (PlayerPrefs.GetInt(AdvertismentScript.NO_BANNER_INTER_KEY, 0) == 0)
         {
             gameObject.SetActive(true);
