@@ -7,22 +7,19 @@ public static class SafetyAction
 {
     public static void SafeInvoke(this Action action)
     {
-        var actionFull = action;
-        if (actionFull != null)
-            actionFull();
+        if (action != null)
+            action();
     }
 
     public static void SafeInvoke<T>(this Action<T> action, T arg1)
     {
-        var actionFull = action;
-        if (actionFull != null)
-            actionFull(arg1);
+        if (action != null)
+            action(arg1);
     }
 
     public static void SafeInvoke<T1, T2>(this Action<T1, T2> action, T1 arg1, T2 arg2)
     {
-        var actionFull = action;
-        if (actionFull != null)
-            actionFull(arg1, arg2);
+        if (action != null)
+            action(arg1, arg2);
     }
 }
