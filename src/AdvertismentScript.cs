@@ -87,8 +87,7 @@ public class AdvertismentScript : MonoBehaviour {
 	{
 		DateTime timeNow = DateTime.Now;
 		// A missing key parses as 0, which reads as a time long past, so the first check passes.
-		long temp = Convert.ToInt64(PlayerPrefs.GetString("prevInterTime", "0"));
-		DateTime prevTime = DateTime.FromBinary(temp);
+		DateTime prevTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("prevInterTime", "0")));
 		// The elapsed time must exceed 120 seconds; the stamp is refreshed even when
 		// ShowInterstitial shows nothing.
 		if (timeNow.Subtract(prevTime).TotalSeconds > timeInterval)
