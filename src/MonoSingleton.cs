@@ -26,10 +26,10 @@ public class MonoSingleton<T> : MonoBehaviour where T: MonoBehaviour
                 s_Instance = FindObjectOfType(typeof(T)) as T;
                 if (s_Instance == null)
                 {
-                    GameObject cs_XClient = new GameObject(typeof(T).Name);
-                    DontDestroyOnLoad(cs_XClient);
+                    GameObject singletonObject = new GameObject(typeof(T).Name);
+                    DontDestroyOnLoad(singletonObject);
 
-                    s_Instance = (T)cs_XClient.AddComponent(typeof(T));
+                    s_Instance = (T)singletonObject.AddComponent(typeof(T));
                 }
             }
 
